@@ -22,7 +22,7 @@ public class XMLNetDB : MonoBehaviour
     
     string path;
     string fileInfo;
-    XmlDocument xmlDoc;
+    protected XmlDocument xmlDoc;
     TextAsset textXml;
     public static int landamount = 0;
 
@@ -99,12 +99,18 @@ public class XMLNetDB : MonoBehaviour
 
     void Start()
     { 
+        buycall = GameObject.Find("BuyManager").GetComponent<BuyAmount>();
+        stbuy = GameObject.Find("controllNet").GetComponent<SendingProcess>();
+        LoadBoard();
+    }
+
+    //the lands, cards and effects, also loaded by the single-player board's XMLDatabase
+    protected void LoadBoard()
+    {
         cardonly = false;
         dicevalue = 0;
         fileName = "Banker";
         Lands = new List<Land>();
-        buycall = GameObject.Find("BuyManager").GetComponent<BuyAmount>();
-        stbuy = GameObject.Find("controllNet").GetComponent<SendingProcess>();
         EffectjailObj.GetComponent<ParticleSystem>().Stop();
         EffectClubObj.GetComponent<ParticleSystem>().Stop();
         EffectRestObj.GetComponent<ParticleSystem>().Stop();
@@ -612,7 +618,7 @@ public class XMLNetDB : MonoBehaviour
 
 
 
-    IEnumerator chanceothercards()
+    protected IEnumerator chanceothercards()
     {
         showhidecard_other();
 
@@ -690,7 +696,7 @@ public class XMLNetDB : MonoBehaviour
     }
 
 
-    IEnumerator jailShowAndHide()
+    protected IEnumerator jailShowAndHide()
     {
 
         EffectjailObj.GetComponent<ParticleSystem>().Play();
@@ -703,7 +709,7 @@ public class XMLNetDB : MonoBehaviour
     }
 
 
-    IEnumerator ClubShowAndHide()
+    protected IEnumerator ClubShowAndHide()
     {
 
         EffectClubObj.GetComponent<ParticleSystem>().Play();
@@ -715,7 +721,7 @@ public class XMLNetDB : MonoBehaviour
 
     }
 
-    IEnumerator RestShowAndHide()
+    protected IEnumerator RestShowAndHide()
     {
 
         EffectRestObj.GetComponent<ParticleSystem>().Play();
