@@ -94,6 +94,7 @@ public class Boards
         GameObject bm = Obj("BuyManager");
         Add<BuyAmount>(bm);
         Add<TradeSell>(bm);
+        Add<TotalAmountProperty>(bm);
         GameObject net = Obj("controllNet");
         Add<SendingProcess>(net).msg = named["who_turn"].GetComponent<Text>();
         Add<RecevingProcess>(net);

@@ -138,6 +138,15 @@ public class Session
             if (tile != null && (tile.sprite != null || ((Color32)tile.color).ToString() != "(255,255,255,255)"))
                 output.WriteLine("tile " + name + ": " + tile.sprite + " " + tile.color);
         }
+        foreach (GameObject go in Host.Objects.Where(go => go.activeInHierarchy))
+        {
+            if (go.GetComponent<AudioSource>() is AudioSource a && a.plays > 0)
+                output.WriteLine("sound " + go.name + ": " + (a.isPlaying ? "playing" : "paused") + ", played " + a.plays + " times");
+            if (go.GetComponent<Animator>() is Animator an && an.state != "") output.WriteLine("animation " + go.name + ": " + an.state);
+            if (go.GetComponent<ParticleSystem>() is ParticleSystem ps && ps.isPlaying) output.WriteLine("effect " + go.name + " playing");
+            if (go.transform.parent?.gameObject.name == "Colorchanger" || go.name.StartsWith("boardbg"))
+                output.WriteLine("colour " + go.name + ": " + go.GetComponent<SpriteRenderer>().color);
+        }
         output.WriteLine("panels: " + string.Join(", ", board.panels.Where(p => p != null && p.activeInHierarchy).Select(p => p.name)));
     }
 

@@ -23,6 +23,7 @@ public class P1Mover : MonoBehaviour {
 
     void Start () {
         p1firstmove = false;
+        move = true;
         dbcall1 = GameObject.Find("Main Camera").GetComponent<Evvirio.XMLDatabase>();
         if (wayPoints.Length > 0)
         {

@@ -23,6 +23,7 @@ public class P3Mover : MonoBehaviour {
 
     void Start () {
         p3firstmove = false;
+        move = true;
         dbcall3 = GameObject.Find("Main Camera").GetComponent<Evvirio.XMLDatabase>();
         if(wayPoints.Length > 0)
         {
