@@ -70,7 +70,7 @@ public class Session
                 Frame();
                 break;
             case "click":
-                Click(Active(w[1]), w[2], w.Skip(3).ToArray());
+                Click(Active(w[1]), w[2], w.Skip(3).ToArray<object>());
                 break;
             case "tap":
                 foreach (MonoBehaviour mb in Active(w[1]).GetComponents<MonoBehaviour>()) Host.Send(mb, "OnMouseDown");
