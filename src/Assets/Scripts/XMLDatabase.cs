@@ -124,6 +124,10 @@ namespace Evvirio
             }
             else if (BotAmount(who) > landamount)
             {
+                disablebtn.SetActive(true);
+                buy.SetActive(false);
+                buydisa.SetActive(true);
+                Acutionbtn.SetActive(false);
                 showhidecard();
                 Buy.buy_amount(who, land, landamount);
             }
