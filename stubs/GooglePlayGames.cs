@@ -86,7 +86,8 @@ namespace GooglePlayGames
         public static bool DebugLogEnabled { get; set; }
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
 
-        public static void InitializeInstance(PlayGamesClientConfiguration config) { configuration = config; }
+        // as the plugin: the first configuration stays, later calls are ignored
+        public static void InitializeInstance(PlayGamesClientConfiguration config) { if (configuration == null) configuration = config; }
 
         public static PlayGamesPlatform Activate()
         {
