@@ -441,6 +441,7 @@ public class XMLNetDB : MonoBehaviour
                             buydisa.SetActive(true);
                             Acutionbtn.SetActive(false);
                         }
+                        showhide = false;
                         showhidecard();
 
 
