@@ -59,6 +59,7 @@ namespace Scripts.NetworkBB
         {
             timeLeft = 30f;
             count_enabled = true;
+            count_enabled_normal = false;
         }
         public void Count_Stop()
         {
