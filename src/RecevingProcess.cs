@@ -154,6 +154,7 @@ public class RecevingProcess : MonoBehaviour
     public void closejailpanel()
     {
         jailFreepanel.SetActive(false);
+        TotalAmountProperty.Jailday--;
         buycall.Donepanelshow();
     }
     public void jailFreeNow()
