@@ -31,8 +31,6 @@ public class Boards
         Under("Tradpanel", "traderImg OwnerImg HouseImg pro_name pro_amount amount_slider OwnerMsg cashTamount");
         Under("Mortgagepanel", "title_MR H_Img O_image p_name p_amount Mort_amount");
         Under("Tradepanel", "Tademsg");
-        Under("winpanel", "houseIm PlayerIm wintitle winamount asset_count_txt");
-        Under("winpanelshow", "Asset_count_txt");
         Under("Bidpanel", "p1Img p2Img p3Img p4Img p1_doller p2_doller p3_doller p4_doller Target_doller minivalue " +
             "bidbtnGO foldGO myamount propertyvalue mytextvalue PHO0 PHO1 PHO2 PHO3 p0doltxt p1doltxt p2doltxt p3doltxt");
         Under("Mainpanel", "UserName IfUser m_totalmat m_totwin m_totloss m_totamount plyrIcon H_Icon continueImg");
@@ -66,6 +64,7 @@ public class Boards
     // level 1: the user against three bots, the menu on top
     void Single()
     {
+        Under("winpanel", "houseIm PlayerIm wintitle winamount asset_count_txt");
         Add<XMLDatabase>(Obj("Main Camera"));
         GameObject mc = Obj("MainController");
         Hud("who_turn turntxt useramount p1amount p2amount p3amount", typeof(Text));
@@ -87,6 +86,8 @@ public class Boards
     // level 2: 2 to 4 players online
     void Online()
     {
+        // the same field names sit on each board's own win panel
+        Under("winpanelshow", "houseIm PlayerIm wintitle winamount Asset_count_txt");
         Add<XMLNetDB>(Obj("Main Camera"));
         Hud("who_turn p0amount p1amount p2amount p3amount", typeof(Text));
         Hud("boardbgColor transIMg", typeof(SpriteRenderer));
@@ -101,6 +102,7 @@ public class Boards
         GameObject st = Obj("STmanager");
         Add<StatusManager>(st);
         Add<BidProcess>(st);
+        Add<TotalAmountProperty>(st);
         Add<StartGame>(Obj("Canvas"));
         Add<NetConnect>(Panel("mypan"));
         Add<NetworkBB.LeadAchive>(Obj("leadboardhere"));
