@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using NetworkBB;
 using MainMaintains;
@@ -80,7 +81,7 @@ public class StatusManager : MonoBehaviour
     public void MoveNext()
     {
         RecevingProcess.myturn = false;
-        int len = StartGame.ParticipantAll.Count - 1;
+        int len = StartGame.ParticipantAll.Keys.Max();
         int nextid = StartGame.playerid + 1;
         nextturnhave = true;
         while (nextturnhave)

@@ -87,7 +87,7 @@ public class TotalAmountProperty : MonoBehaviour {
         int asstno = 0;
         foreach (KeyValuePair<string, int> item in whohaveproperty)
         {
-            if (Mortproperty.ContainsValue(item.Value))
+            if (Mortproperty.ContainsKey(item.Key))
             {
 
             }
