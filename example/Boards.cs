@@ -103,7 +103,6 @@ public class Boards
         GameObject st = Obj("STmanager");
         Add<StatusManager>(st);
         Add<BidProcess>(st);
-        Add<TotalAmountProperty>(st);
         Add<StartGame>(Obj("Canvas"));
         Add<NetConnect>(Panel("mypan"));
         Add<NetworkBB.LeadAchive>(Obj("leadboardhere"));
