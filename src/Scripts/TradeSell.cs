@@ -262,6 +262,7 @@ public class TradeSell : MonoBehaviour {
                         ChangeInstance();
                     }
                     MyTotalAmount.useramount -= wantA;
+                    MyTotalAmount.alluseramount_update();
                 }
                 else
                 {//deny messaggge
