@@ -24,6 +24,7 @@ public class MenuController : MonoBehaviour
         Mort_value = xmlobj.getMortProperty(gameObject.name);
         pro_name = gameObject.name;   //getting the name of the object to which the script is attached
         pro_selected = true;
+        ownerId = 7;
         foreach (var item in MyTotalAmount.whohaveproperty)//loop to check who the property belongs
         {
             if (item.Key.Equals(gameObject.name))
