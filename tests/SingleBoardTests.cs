@@ -127,6 +127,7 @@ public class SingleBoardTests
     [Fact]
     public void TurnPassesInOrderSkippingHeldAndBankruptPlayers()
     {
+        MoveController.stop_p2 = 2; // bot 1 in jail when the last game ended
         new Play(1).Run("wait 0.1");
         int Next(int from)
         {

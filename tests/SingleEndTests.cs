@@ -1,19 +1,13 @@
-using System;
-using System.Collections.Generic;
 using Evvirio;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 // board 1: special tiles, passing START, trade, mortgage, bankruptcy and the end of the game
 public class SingleEndTests
 {
-    // a started game on a fresh board; the statics a new board keeps (as Unity does) are set as the app starts them
+    // a started game on a fresh board
     static Play Start()
     {
-        Mover.move = P1Mover.move = P2Mover.move = P3Mover.move = true;
-        MoveController.stop_p1 = MoveController.stop_p2 = MoveController.stop_p3 = MoveController.stop_p4 = 0;
-        MoveController.rest_p1 = MoveController.rest_p2 = MoveController.rest_p3 = MoveController.rest_p4 = 0;
         var play = new Play(1);
         play.Run("click Canvas GameStart\nwait 0.1");
         return play;
@@ -121,26 +115,6 @@ public class SingleEndTests
     }
 
     [Fact]
-    public void HeldAndFallenPlayersMissTheirTurns()
-    {
-        Start();
-        MoveController.stop_p1 = 2; // the user in jail
-        MoveController.rest_p3 = 1; // bot 2 in the rest house
-        MoveController.whonext = 3;
-        var turns = new List<int>();
-        for (int i = 0; i < 6; i++)
-        {
-            MoveController.MoveEnded();
-            turns.Add(MoveController.whonext);
-        }
-        Assert.Equal(new[] { 1, 3, 1, 2, 3, 0 }, turns);
-        MyTotalAmount.livep3 = true; // bot 2 is out
-        MoveController.MoveEnded();
-        MoveController.MoveEnded();
-        Assert.Equal(3, MoveController.whonext);
-    }
-
-    [Fact]
     public void ABotInDebtMortgagesThenDropsOut()
     {
         Start();
@@ -164,18 +138,6 @@ public class SingleEndTests
         Assert.Equal(2, MoveController.whonext);
     }
 
-    class Reports : ISocialPlatform, ILocalUser
-    {
-        public readonly List<string> sent = new List<string>();
-        public ILocalUser localUser { get { return this; } }
-        public bool authenticated { get { return true; } }
-        public string userName { get { return "me"; } }
-        public void Authenticate(Action<bool> callback) { callback(true); }
-        public void ReportScore(long score, string board, Action<bool> callback) { sent.Add(board + " " + score); callback(true); }
-        public void ReportProgress(string id, double progress, Action<bool> callback) { sent.Add(id + " " + progress); callback(true); }
-        public void ShowAchievementsUI() { }
-    }
-
     [Fact]
     public void TheUserInDebtGivesUpOrWinsWhenAllBotsAreOut()
     {
@@ -189,15 +151,14 @@ public class SingleEndTests
         Assert.Equal(1, MainController.Totalloss);
 
         play = Start();
-        var social = new Reports();
-        Social.Active = social;
+        GooglePlayGames.PlayGamesPlatform.Activate().localUser.Authenticate(signedIn => { }); // signed in on board 2
         MyTotalAmount.whohaveproperty["AMERICA"] = 0;
         MyTotalAmount.livep2 = MyTotalAmount.livep3 = MyTotalAmount.livep4 = true;
         string won = play.Run("wait 0.1\nshow");
         Assert.Contains("wintitle: You Won", won);
         Assert.Contains("asset_count_txt: 1", won);
-        Assert.Contains("YOUR_TOTAL_AMOUNT_LEADERBOARD_ID 12000", social.sent);
-        Assert.Contains("WinAchiveId[0] 100", social.sent);
+        Assert.Contains("score 12000 to YOUR_TOTAL_AMOUNT_LEADERBOARD_ID", play.output.ToString());
+        Assert.Contains("achievement WinAchiveId[0] 100", play.output.ToString());
         Assert.Contains("m_totwin: 1", play.Run("click MainController Restartmat\nwait 0.1\nshow"));
     }
 }

@@ -63,6 +63,8 @@ public class MoveController : MonoBehaviour
         p1.color = new Color32(27, 242, 46, 255);
         Mover.move = true;
         firsttime = true;
+        stop_p1 = stop_p2 = stop_p3 = stop_p4 = 0;
+        rest_p1 = rest_p2 = rest_p3 = rest_p4 = 0;
     }
     //use player prefs to store the data
     public static int whonext
