@@ -144,6 +144,9 @@ public class SingleBoardTests
         Assert.Equal(1, MoveController.stop_p3);
         MyTotalAmount.livep4 = true;
         Assert.Equal(0, Next(0)); // bot 2 held, bot 3 out: the user again
+        MoveController.stop_p1 = 2;
+        Assert.Equal(2, Next(2)); // bot 3 out, the user in jail: bot 2 again
+        MoveController.stop_p1 = 0;
         Assert.Equal(0, MoveController.stop_p3);
         MoveController.rest_p1 = 1; // the user in the rest house
         Assert.Equal(2, Next(3));

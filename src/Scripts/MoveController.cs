@@ -185,6 +185,11 @@ public class MoveController : MonoBehaviour
             whonext += 1;
         if ((MyTotalAmount.livep4) && (whonext == 3))
             whonext += 1;
+        if (whonext >= (MyTotalAmount.standingUser))
+        {
+            firsttime = false;
+            whonext = 0;
+        }
         
         //stop if block movement
         if ((stop_p1 > 0) && (whonext == 0)) 
