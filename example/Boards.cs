@@ -50,12 +50,11 @@ public class Boards
     public readonly List<GameObject> tokens = new List<GameObject>();
     public readonly List<string> tiles = new List<string>();
     public GameObject dice;
-    public int level;
 
     public static Boards Load(int level)
     {
         Host.BeginLoad();
-        var board = new Boards { level = level };
+        var board = new Boards();
         if (level == 1) board.Single(); else board.Online();
         Host.EndLoad();
         return board;

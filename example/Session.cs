@@ -118,7 +118,8 @@ public class Session
             ?? throw new Exception(name + " is not on the screen");
     }
 
-    // each active Text, slider and input field, the tokens' tiles, the owned or mortgaged tiles, the open panels
+    // each active text, slider, input field, sound, animation, effect and board colour, the tokens' tiles,
+    // the owned or mortgaged tiles, the open panels
     void Show()
     {
         foreach (GameObject go in Host.Objects.Where(go => go.activeInHierarchy))
@@ -126,6 +127,12 @@ public class Session
             if (go.GetComponent<Text>() is Text t && t.text != "") output.WriteLine(go.name + ": " + t.text);
             if (go.GetComponent<Slider>() is Slider s) output.WriteLine(go.name + ": " + s.value + " (" + s.minValue + ".." + s.maxValue + ")");
             if (go.GetComponent<InputField>() is InputField f) output.WriteLine(go.name + ": [" + f.text + "]");
+            if (go.GetComponent<AudioSource>() is AudioSource a && a.plays > 0)
+                output.WriteLine("sound " + go.name + ": " + (a.isPlaying ? "playing" : "paused") + ", played " + a.plays + " times");
+            if (go.GetComponent<Animator>() is Animator an && an.state != "") output.WriteLine("animation " + go.name + ": " + an.state);
+            if (go.GetComponent<ParticleSystem>() is ParticleSystem ps && ps.isPlaying) output.WriteLine("effect " + go.name + " playing");
+            if (go.transform.parent?.gameObject.name == "Colorchanger" || go.name.StartsWith("boardbg"))
+                output.WriteLine("colour " + go.name + ": " + go.GetComponent<SpriteRenderer>().color);
         }
         foreach (GameObject token in board.tokens)
         {
@@ -137,15 +144,6 @@ public class Session
             var tile = GameObject.Find(name)?.GetComponent<SpriteRenderer>();
             if (tile != null && (tile.sprite != null || ((Color32)tile.color).ToString() != "(255,255,255,255)"))
                 output.WriteLine("tile " + name + ": " + tile.sprite + " " + tile.color);
-        }
-        foreach (GameObject go in Host.Objects.Where(go => go.activeInHierarchy))
-        {
-            if (go.GetComponent<AudioSource>() is AudioSource a && a.plays > 0)
-                output.WriteLine("sound " + go.name + ": " + (a.isPlaying ? "playing" : "paused") + ", played " + a.plays + " times");
-            if (go.GetComponent<Animator>() is Animator an && an.state != "") output.WriteLine("animation " + go.name + ": " + an.state);
-            if (go.GetComponent<ParticleSystem>() is ParticleSystem ps && ps.isPlaying) output.WriteLine("effect " + go.name + " playing");
-            if (go.transform.parent?.gameObject.name == "Colorchanger" || go.name.StartsWith("boardbg"))
-                output.WriteLine("colour " + go.name + ": " + go.GetComponent<SpriteRenderer>().color);
         }
         output.WriteLine("panels: " + string.Join(", ", board.panels.Where(p => p != null && p.activeInHierarchy).Select(p => p.name)));
     }

@@ -58,7 +58,9 @@ public class OnlineTurnTests
     {
         var play = new Play(2);
         // this player's turn: the 30 s count, the roll sent and the token moved
-        Assert.Contains("who_turn: Play Your\ntext: 20", play.Run("wait 2\nclick mypan QuickMatch\npeer 2 0\nwait 10\nshow"));
+        string turn = play.Run("wait 2\nclick mypan QuickMatch\npeer 2 0\nwait 10\nshow");
+        Assert.Contains("who_turn: Play Your", turn);
+        Assert.Contains("text: 20", turn);
         string mine = play.Run("roll 0 80\nwait 8\nshow");
         Assert.Contains("sent to all: 1 0 1", mine);
         Assert.Contains("token p1 at 1 AUSTRALIA", mine);
