@@ -9,6 +9,7 @@ namespace Evvirio
     {
         public Sprite[] house_ID; // the house image of each player
         public Sprite TransfImg; // the land image when nobody owns it
+        static readonly int[] specialTiles = { 5, 7, 9, 16, 18, 20, 27, 29, 31 };
 
         void Start()
         {
@@ -28,6 +29,12 @@ namespace Evvirio
                 string land = element.SelectSingleNode("landname").InnerText;
                 landamount = int.Parse(element.SelectSingleNode("landamount").InnerText);
                 rentamount = int.Parse(element.SelectSingleNode("landrentamount").InnerText);
+                if (System.Array.IndexOf(specialTiles, curindex) < 0)
+                {
+                    ShowLandCard(element);
+                    LandCard(land, who);
+                    continue;
+                }
                 cardnameother.text = land;
                 cardnameother.color = new Color32(255, 255, 255, 255);
                 totalamountother.color = new Color32(255, 255, 255, 255);
@@ -75,29 +82,16 @@ namespace Evvirio
                         StartCoroutine(ClubShowAndHide());
                         Fine(who);
                         break;
-                    case 5:
-                    case 16:
-                    case 29:
-                    case 31:
+                    default://5, 16, 29, 31: taxes
                         Fine(who);
-                        break;
-                    default:
-                        LandCard(element, land, who);
                         break;
                 }
             }
         }
 
-        //a property: the owner gets the rent, else the user may buy or auction it and a bot buys it if it can
-        void LandCard(XmlElement element, string land, int who)
+        //a property: the owner gets the rent, else the user may buy or auction it and a bot buys it if its money is above the price
+        void LandCard(string land, int who)
         {
-            cur_land_name = land;
-            cardname.text = land;
-            totalamount.text = "$" + landamount;
-            rentrupee.text = "Rent By $" + rentamount;
-            mortgagerupee.text = "Bank Mortgage value " + "$" + element.SelectSingleNode("landmortgage").InnerText;
-            cardname.color = new Color32(255, 255, 255, 255);
-            totalamount.color = new Color32(255, 255, 255, 255);
             if (MyTotalAmount.whohaveproperty.ContainsKey(land))
             {
                 int owner = MyTotalAmount.whohaveproperty[land];
@@ -110,26 +104,17 @@ namespace Evvirio
                 }
                 Buy.moneytransfer(who, owner, rentamount);
             }
-            else if (who == 0)
+            else if (who == 0 || BotAmount(who) > landamount)
             {
-                Buy.buy_amount(0, land, landamount);
-                BidProcess.landamount = landamount;
-                BidProcess.landnamereg = land;
-                bool canbuy = landamount < MyTotalAmount.useramount;
+                bool canbuy = who == 0 && landamount < MyTotalAmount.useramount;
                 disablebtn.SetActive(!canbuy);
                 buy.SetActive(canbuy);
                 buydisa.SetActive(true);
-                Acutionbtn.SetActive(true);
+                Acutionbtn.SetActive(who == 0);
                 showhidecard();
-            }
-            else if (BotAmount(who) > landamount)
-            {
-                disablebtn.SetActive(true);
-                buy.SetActive(false);
-                buydisa.SetActive(true);
-                Acutionbtn.SetActive(false);
-                showhidecard();
-                Buy.buy_amount(who, land, landamount);
+                BidProcess.landamount = landamount;
+                BidProcess.landnamereg = land;
+                Buy.buy_amount(who, land, landamount); //a bot buys now, the user with the buy button
             }
             else
             {

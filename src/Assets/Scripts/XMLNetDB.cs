@@ -359,14 +359,7 @@ public class XMLNetDB : MonoBehaviour
                    
 
 
-                    cur_land_name = element.SelectSingleNode("landname").InnerText;
-                    cardname.text = cur_land_name;
-                    totalamount.text = "$" + landamount;
-                    rentrupee.text = "Rent By $" + rentamount;
-                    mortgagerupee.text = "Bank Mortgage value " + "$" + element.SelectSingleNode("landmortgage").InnerText;
-                    cardname.color = new Color32(255, 255, 255, 255);
-                    totalamount.color = new Color32(255, 255, 255, 255);
-                    Invoke(element.SelectSingleNode("landcolor").InnerText, 0.0f);
+                    ShowLandCard(element);
 
                     bool start;
 
@@ -482,6 +475,19 @@ public class XMLNetDB : MonoBehaviour
 
 
 
+
+    //the card of a land, also shown by the single-player board's XMLDatabase
+    protected void ShowLandCard(XmlElement element)
+    {
+        cur_land_name = element.SelectSingleNode("landname").InnerText;
+        cardname.text = cur_land_name;
+        totalamount.text = "$" + landamount;
+        rentrupee.text = "Rent By $" + rentamount;
+        mortgagerupee.text = "Bank Mortgage value " + "$" + element.SelectSingleNode("landmortgage").InnerText;
+        cardname.color = new Color32(255, 255, 255, 255);
+        totalamount.color = new Color32(255, 255, 255, 255);
+        Invoke(element.SelectSingleNode("landcolor").InnerText, 0.0f);
+    }
 
     //字符串拼接
     string getPath()
