@@ -87,6 +87,11 @@ public class SingleBoardTests
         Assert.Equal(700, MyTotalAmount.p1amount);
         Assert.False(MyTotalAmount.whohaveproperty.ContainsKey("WATERWORKS"));
         Assert.Equal(2, MyTotalAmount.whohaveproperty["RAILWAY"]);
+
+        // a card left open: the next landing, on CANADA, still shows its card
+        shown = new Play(1).Run(Start + "click MainController userbuyedsucess\nclick MainController UserDone\nwait 25\nroll 0 80\nwait 8\nshow");
+        Assert.Contains("cardname: CANADA", shown);
+        Assert.Contains(" buy,", Panels(shown));
     }
 
     [Fact]

@@ -111,6 +111,7 @@ namespace Evvirio
                 buy.SetActive(canbuy);
                 buydisa.SetActive(true);
                 Acutionbtn.SetActive(who == 0);
+                showhide = false;
                 showhidecard();
                 BidProcess.landamount = landamount;
                 BidProcess.landnamereg = land;

@@ -42,7 +42,7 @@ public class XMLNetDB : MonoBehaviour
     public Text totalamount;
     public Image headImg;
     public Image footImg;
-    bool showhide = false;
+    protected bool showhide = false;
 
     public GameObject cardpanelother;
     public Text cardnameother;
