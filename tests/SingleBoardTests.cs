@@ -157,6 +157,14 @@ public class SingleBoardTests
         Assert.Equal(2, Next(3));
         Assert.Equal(0, MoveController.rest_p1);
         Assert.Equal("Player 2", GameObject.Find("who_turn").GetComponent<Text>().text);
+        MyTotalAmount.livep2 = MyTotalAmount.livep4 = false;
+        MoveController.stop_p1 = 1; // the user in jail, bot 3 in the rest house: past both to bot 1
+        MoveController.rest_p4 = 1;
+        Assert.Equal(1, Next(2));
+        Assert.Equal(0, MoveController.stop_p1);
+        MoveController.rest_p2 = 1; // bot 1 in the rest house, bot 2 in jail: bot 3
+        MoveController.stop_p3 = 1;
+        Assert.Equal(3, Next(0));
     }
 
     [Fact]

@@ -191,6 +191,11 @@ public class MoveController : MonoBehaviour
             whonext = 0;
         }
         
+        //the hold checks run again while they move the turn, so it goes to the next player who is in and not held
+        int held;
+        do
+        {
+            held = whonext;
         //stop if block movement
         if ((stop_p1 > 0) && (whonext == 0)) 
         {
@@ -248,6 +253,7 @@ public class MoveController : MonoBehaviour
             firsttime = false;
             whonext = 0;
         }
+        } while (whonext != held);
         SetBool("P1", false);
         SetBool("P2", false);
         SetBool("P3", false);
