@@ -70,6 +70,11 @@ public class SingleEndTests
         Assert.Equal(12000 + paid, MyTotalAmount.p2amount);
         Assert.Contains("useramount: $" + MyTotalAmount.useramount, sold);
         Assert.Contains("p2amount: $" + MyTotalAmount.p2amount, sold);
+        // land nobody owns is not for trade
+        int left = MyTotalAmount.useramount;
+        play.Run("tap KOREA\nset amount_slider 6000\nclick MainController OKtrade\nclick MainController OKtrade");
+        Assert.False(MyTotalAmount.whohaveproperty.ContainsKey("KOREA"));
+        Assert.Equal(left, MyTotalAmount.useramount);
     }
 
     [Fact]

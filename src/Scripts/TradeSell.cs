@@ -205,7 +205,7 @@ public class TradeSell : MonoBehaviour {
     }
     public void OKtrade()// the owner asks a random markup on the property price, depending on how much money he has, and accepts the offer only if it reaches that amount
     {
-        if (MenuController.ownerId != 0) // check the id of the owner if its not the owner do this 
+        if ((MenuController.ownerId != 0) && (MenuController.ownerId != 7)) // check the id of the owner if its not the owner do this 
         {
             if (MenuController.pro_selected) // a newly selected property gets a new asked amount
             {
