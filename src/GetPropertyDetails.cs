@@ -22,6 +22,7 @@ public class GetPropertyDetails : MonoBehaviour
         Mort_value = xmlobj.getMortProperty(gameObject.name);
         pro_name = gameObject.name;
         pro_selected = true;
+        ownerId = 7;
         foreach(KeyValuePair<string, int> lo in TotalAmountProperty.whohaveproperty)
         {
             if (lo.Key.Equals(gameObject.name))

@@ -51,6 +51,9 @@ public class OnlineDealTests
         Assert.Contains("sent to all: 9 0 1 0", play.Run("click BuyManager RedeemMe\ntap AUSTRALIA\nclick BuyManager MortBtn"));
         Assert.Equal(11400, TotalAmountProperty.p0amount);
         Assert.Empty(TotalAmountProperty.Mortproperty);
+        // KOREA, nobody's, tapped after my land: nothing to mortgage
+        Assert.DoesNotContain("sent", play.Run("click BuyManager MortgageMe\ntap AUSTRALIA\ntap KOREA\nclick BuyManager MortBtn"));
+        Assert.Equal(11400, TotalAmountProperty.p0amount);
         // Ann mortgages and redeems her WATERWORKS (mortgage value 375)
         TotalAmountProperty.whohaveproperty["WATERWORKS"] = 1;
         play.Run("peer 8 1 2");
