@@ -224,6 +224,7 @@ public class DiceRolling : MonoBehaviour
     }
     public void other_dic_roll_out()
     {
+        _curDie = RecevingProcess.dicenumber;
         die.sprite = Dice[RecevingProcess.dicenumber];
         XMLNetDB.dicevalue = RecevingProcess.dicenumber;
         numbermove = RecevingProcess.dicenumber;

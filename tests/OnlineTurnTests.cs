@@ -74,6 +74,7 @@ public class OnlineTurnTests
         string ann = play.Run("peer 1 1 3\nwait 8\nshow");
         Assert.Contains("who_turn: Ann", ann);
         Assert.Contains("token p2 at 3 RAILWAY", ann);
+        Assert.Equal(3, XMLNetDB.dicevalue); // her number decides her landing here too
         // the turn passes when this player does nothing for 30 s
         Assert.DoesNotContain("sent", play.Run("peer 2 0\nwait 29"));
         Assert.Contains("sent to all: 2 1", play.Run("wait 2"));
