@@ -26,6 +26,7 @@ public class OnlineTurnTests
         Assert.False(Open("panelwin"));
         Assert.Contains("loading board 2", play.Run("click Canvas leavematch\nwait 0.1"));
         Assert.True(Open("mypan"));
+        Assert.DoesNotContain("sent to all: 2 1", play.Run("wait 1.1\nclick mypan QuickMatch\nwait 31")); // no count from the last match
         Assert.Contains("loading board 1", play.Run("click Canvas HomePage\nwait 0.1"));
     }
 

@@ -21,6 +21,7 @@ namespace Scripts.NetworkBB
         void Awake()
         {
             instan = this;
+            Count_Stop();
         }
         BuyAmount BAcall;
         // Use this for initialization
