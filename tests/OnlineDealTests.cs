@@ -27,6 +27,9 @@ public class OnlineDealTests
         Assert.DoesNotContain("Bidpanel", bids.Substring(bids.LastIndexOf("panels:")));
         Assert.Equal(0, TotalAmountProperty.whohaveproperty["AUSTRALIA"]);
         Assert.Equal(12000 - 901, TotalAmountProperty.p0amount);
+        // Ann bids above my money and buys; in my next auction I may bid again
+        play.Run("peer 4 1 0\npeer 5 0 3 0 1 1 1 1 1 1 1 5 0 0\nclick STmanager folditsend\npeer 7 0 5 0 1 1 1 5 0 0");
+        Assert.Contains("sent to all: 5 1", play.Run("click controllNet AcutionBuy\nset myamount 1200\nclick STmanager Biditsend"));
     }
 
     [Fact]

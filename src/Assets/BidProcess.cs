@@ -54,6 +54,7 @@ public class BidProcess : MonoBehaviour {
 
     public static void AcutionStart(byte[] AcData)
     {result = 0;
+        eligbleforbit = true;
         Bid.propertyvalue.text = string.Empty+ XMLNetDB.landamount;
         int bidstatus = AcData[2];
         int receiveplayerid = AcData[1];
@@ -83,6 +84,7 @@ public class BidProcess : MonoBehaviour {
 
     public static void AcutionOpen()
     {result = 0;
+        eligbleforbit = true;
         Bid.propertyvalue.text = string.Empty+XMLNetDB.landamount;
         AcutionPanel.SetActive(true);
         WhohaveBit(StartGame.playerid);
