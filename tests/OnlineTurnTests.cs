@@ -82,6 +82,20 @@ public class OnlineTurnTests
     }
 
     [Fact]
+    public void OthersTokensWalkAnOpenPathAndStopWhereTheMoveEndsOnAWaitingPoint()
+    {
+        var play = new Play(2);
+        play.Run("wait 2\nclick mypan QuickMatch");
+        var ann = Play.Find<Mover1>("p2"); var ben = Play.Find<Mover2>("p3"); var cat = Play.Find<Mover3>("p4");
+        ann.isCircular = ben.isCircular = cat.isCircular = false; // the path's ends, walked from its start backwards
+        ann.inReverse = ben.inReverse = cat.inReverse = true;
+        GameObject.Find("wp3").GetComponent<Waypoint>().waitSeconds = 1;
+        string moved = play.Run("peer 2 1\npeer 1 1 3\nwait 10\npeer 2 2\npeer 1 2 3\nwait 10\npeer 2 3\npeer 1 3 3\nwait 10\nshow");
+        foreach (string token in new[] { "p2", "p3", "p4" }) Assert.Contains("token " + token + " at 3 RAILWAY", moved);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void LandingBuyRentFinesAndJail()
     {
         var play = new Play(2);

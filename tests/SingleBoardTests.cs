@@ -59,6 +59,12 @@ public class SingleBoardTests
         Assert.Contains("token p2 at 2 WATERWORKS", shown);
         Assert.Contains("token p3 at 3 RAILWAY", shown);
         Assert.Contains("token p4 at 2 WATERWORKS", shown);
+
+        play = new Play(1);
+        var user = Play.Find<Mover>("p1");
+        user.isCircular = false; // the path's ends, walked from its start backwards
+        user.inReverse = true;
+        Assert.Contains("token p1 at 4 AMERICA", play.Run(Start + "show"));
     }
 
     [Fact]

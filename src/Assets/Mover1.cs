@@ -62,7 +62,7 @@ public class Mover1 : MonoBehaviour {
 		}
 		else
 		{
-			if(currentWaypoint.waitSeconds > 0)
+			if(currentWaypoint.waitSeconds > 0 && number_of_move > 1)
 			{
 				Pause ();
 				Invoke("Pause", currentWaypoint.waitSeconds);
@@ -105,7 +105,7 @@ public class Mover1 : MonoBehaviour {
 		}
 		else
 		{			
-			if(!inReverse && (currentIndex + 1) >= wayPoints.Length || inReverse && currentIndex == 1)
+			if(!inReverse && (currentIndex + 1) >= wayPoints.Length || inReverse && currentIndex == 0)
 			inReverse = !inReverse;
 			
 			currentIndex = !inReverse ? (currentIndex + 1) : (currentIndex - 1);

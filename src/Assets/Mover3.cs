@@ -60,7 +60,7 @@ public class Mover3 : MonoBehaviour {
 		}
 		else
 		{
-			if(currentWaypoint.waitSeconds > 0)
+			if(currentWaypoint.waitSeconds > 0 && number_of_move > 1)
 			{
 				Pause ();
 				Invoke("Pause", currentWaypoint.waitSeconds);
@@ -103,7 +103,7 @@ public class Mover3 : MonoBehaviour {
 		}
 		else
 		{			
-			if(!inReverse && (currentIndex + 1) >= wayPoints.Length || inReverse && currentIndex == 1)
+			if(!inReverse && (currentIndex + 1) >= wayPoints.Length || inReverse && currentIndex == 0)
 				inReverse = !inReverse;
 			
 			currentIndex = !inReverse ? (currentIndex + 1) : (currentIndex - 1);

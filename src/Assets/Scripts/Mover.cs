@@ -61,7 +61,7 @@ public class Mover : MonoBehaviour {
         }
         else
         {
-            if (currentWaypoint.waitSeconds > 0)
+            if (currentWaypoint.waitSeconds > 0 && number_of_move > 1)
             {
                 Pause();
                 Invoke("Pause", currentWaypoint.waitSeconds);
@@ -114,7 +114,7 @@ public class Mover : MonoBehaviour {
             }
             else//2
             {
-                if (currentIndex == 1)
+                if (currentIndex == 0)
                 {
                      inReverse = !inReverse;
                 }

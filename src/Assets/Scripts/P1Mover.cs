@@ -60,7 +60,7 @@ public class P1Mover : MonoBehaviour {
         }
         else
         {
-            if (currentWaypoint.waitSeconds > 0)
+            if (currentWaypoint.waitSeconds > 0 && number_of_move > 1)
             {
                 Pause();
                 Invoke("Pause", currentWaypoint.waitSeconds);
