@@ -107,7 +107,7 @@ public class SingleBoardTests
         string shown = play.Run(Start + "click BidManager playerBidpanelcall\nwait 1\nset minivalue 900\n" +
             "click BidManager p1liveorDeath\nwait 3\nshow");
         Assert.Contains("Target_doller: $1000", shown);
-        Assert.Contains("p3_doller: $1048", shown); // the bots raised the bid
+        Assert.Contains("p3_doller: $1050", shown); // the bots raised the bid
         shown = play.Run("set minivalue 1100\nclick BidManager p1liveorDeath\nwait 3\nshow");
         Assert.Contains("useramount: $10900", shown);
         Assert.Contains("tile AMERICA: HouseIcon[0]", shown);
@@ -117,7 +117,7 @@ public class SingleBoardTests
         play = new Play(1);
         shown = play.Run(Start + "click BidManager playerBidpanelcall\nwait 1\nclick BidManager bidProceFold\nwait 10\nshow");
         Assert.Contains("tile AMERICA: HouseIcon[2]", shown);
-        Assert.Contains("p2amount: $11137", shown);
+        Assert.Contains("p2amount: $11135", shown);
         Assert.Contains("useramount: $12000", shown);
     }
 

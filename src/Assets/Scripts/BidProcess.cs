@@ -290,7 +290,7 @@ namespace Evvirio
             {
                 if (p3live == true || p4live == true || p1live == true)
                 {
-                    int maxvalue = UnityEngine.Random.Range(p1minbidvalue, p2max+100);
+                    int maxvalue = UnityEngine.Random.Range(p1minbidvalue + 1, p2max+100);
                     if (maxvalue <= p2max)
                     {
                         p1minbidvalue = maxvalue;
@@ -326,7 +326,7 @@ namespace Evvirio
             {
                 if (p1live == true || p2live == true || p4live == true)
                 {
-                    int maxvalue = UnityEngine.Random.Range(p1minbidvalue, p3max+200);
+                    int maxvalue = UnityEngine.Random.Range(p1minbidvalue + 1, p3max+200);
                     if (maxvalue <= p3max)
                     {
                         p1minbidvalue = maxvalue;
@@ -362,7 +362,7 @@ namespace Evvirio
             {
                 if (p1live == true || p2live == true || p3live == true)
                 {
-                    int maxvalue = UnityEngine.Random.Range(p1minbidvalue, p4max+400);
+                    int maxvalue = UnityEngine.Random.Range(p1minbidvalue + 1, p4max+400);
                     if (maxvalue <= p4max)
                     {
                         p1minbidvalue = maxvalue;
