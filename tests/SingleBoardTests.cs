@@ -38,6 +38,9 @@ public class SingleBoardTests
         XMLDatabase db = Play.Find<XMLDatabase>("Main Camera");
         Assert.Equal("PlayerIcon[2]", db.avatarImg[0].name); // the picked set is kept
         Assert.Equal("HouseIcon[1]", db.house_ID[0].name);
+        play.session.Load(1); // the board again on this device, no houses picked: the default houses and their ids
+        play.Run("wait 0.1\nclick Canvas GameStart");
+        Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { MainController.p1id, MainController.p2id, MainController.p3id, MainController.p4id });
 
         new Play(1).Run("wait 0.1\nclick Canvas GameStart"); // nothing picked: the default sets
         db = Play.Find<XMLDatabase>("Main Camera");

@@ -283,6 +283,10 @@ namespace Evvirio
             dbimgcall.house_ID[1] = HouseIcon[1];
             dbimgcall.house_ID[2] = HouseIcon[2];
             dbimgcall.house_ID[3] = HouseIcon[3];
+            p1id = 0;
+            p2id = 1;
+            p3id = 2;
+            p4id = 3;
             house_method_no = 4;
         }
 
