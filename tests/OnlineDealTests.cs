@@ -51,6 +51,9 @@ public class OnlineDealTests
         Play play = Online(MyRollOnAustralia + "click \"Main Camera\" BuyLandByUser\nclick BuyManager MortgageMe\ntap AUSTRALIA\n");
         Assert.Contains("sent to all: 8 0 1 0", play.Run("click BuyManager MortBtn\nclick BuyManager cancelMortgage"));
         Assert.Equal(11400 + 300, TotalAmountProperty.p0amount);
+        TotalAmountProperty.p0amount = 200; // less than the redeem value: it stays mortgaged
+        Assert.DoesNotContain("sent", play.Run("click BuyManager RedeemMe\ntap AUSTRALIA\nclick BuyManager MortBtn\nclick BuyManager cancelMortgage"));
+        TotalAmountProperty.p0amount = 11400 + 300;
         Assert.Contains("sent to all: 9 0 1 0", play.Run("click BuyManager RedeemMe\ntap AUSTRALIA\nclick BuyManager MortBtn"));
         Assert.Equal(11400, TotalAmountProperty.p0amount);
         Assert.Empty(TotalAmountProperty.Mortproperty);

@@ -281,7 +281,7 @@ public class TradeSell : MonoBehaviour {
         {
             if(MyTotalAmount.Mortproperty.ContainsKey(MenuController.pro_name))
             {
-                if(ID_ProcessHappent==3)
+                if(ID_ProcessHappent==3 && MyTotalAmount.useramount >= MenuController.Mort_value)
                 {
                     GameObject.Find(MenuController.pro_name).GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255,255);
                     MyTotalAmount.Mortproperty.Remove(MenuController.pro_name);

@@ -249,7 +249,7 @@ public class TradeSell : MonoBehaviour
         {
             if (TotalAmountProperty.Mortproperty.ContainsKey(GetPropertyDetails.pro_name))  //redeem process
             {
-                if (ID_ProcessHappent == 3)
+                if (ID_ProcessHappent == 3 && TotalAmountProperty.GetThemyamount() >= GetPropertyDetails.Mort_value)
                 {
                     GameObject.Find(GetPropertyDetails.pro_name).GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255);
                     TotalAmountProperty.Mortproperty.Remove(GetPropertyDetails.pro_name);
