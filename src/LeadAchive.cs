@@ -59,7 +59,7 @@ namespace NetworkBB
             {
                 if (Social.localUser.authenticated)
                 {
-                    Social.ReportScore(MainMaintains.MainMenuScense.EarnMoney, "YOUR_LEADERBOARD_ID", success =>
+                    Social.ReportScore(MainMaintains.MainMenuScense.EarnMoney, leaderboardID, success =>
                     {
                         if (success)
                         {
@@ -110,7 +110,7 @@ namespace NetworkBB
 
         public void showleaderboardUI()
         {
-            GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardID);
         }
 
         public void showAchiveUI()

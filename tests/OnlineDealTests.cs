@@ -85,10 +85,12 @@ public class OnlineDealTests
         TotalAmountProperty.p0amount = 20000;
         TotalAmountProperty.whohaveproperty["WATERWORKS"] = 0; // mortgaged: not counted
         TotalAmountProperty.Mortproperty["WATERWORKS"] = 0;
-        string win = play.Run("peer 13 3\npeer 2 0\nshow\nclick leadboardhere OnShowLeaderBoard\nclick leadboardhere showAchiveUI");
+        string win = play.Run("peer 13 3\npeer 2 0\nshow\nclick leadboardhere OnShowLeaderBoard\nclick leadboardhere showleaderboardUI\n" +
+            "click leadboardhere showAchiveUI");
         Assert.Contains("wintitle: You Win", win);
         Assert.Contains("Asset_count_txt: 1", win);
-        Assert.Contains("score 14000 to YOUR_LEADERBOARD_ID", win);
+        Assert.Contains("score 14000 to leaderboardID", win);
+        Assert.DoesNotContain("YOUR_LEADERBOARD_ID", win);
         Assert.Contains("achievement AchiveId[1] 100", win);
         Assert.Contains("leaderboard screen leaderboardID", win);
         Assert.Contains("achievements screen", win);
