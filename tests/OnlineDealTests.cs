@@ -102,6 +102,9 @@ public class OnlineDealTests
         Assert.Contains("sent to all: 2 1 ", lose);
         Assert.Contains("wintitle: You Loss", lose);
         Assert.Contains("loading board 2", lose);
+
+        play = Online("peer 13 1\npeer 13 2\npeer 13 3\n"); // the others have left: leaving ends, no turn to pass on
+        Assert.True(System.Threading.Tasks.Task.Run(() => play.Run("click STmanager leavenowmat\nwait 1")).Wait(10000));
     }
 
     [Fact]

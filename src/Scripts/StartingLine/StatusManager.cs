@@ -84,7 +84,7 @@ public class StatusManager : MonoBehaviour
         int len = StartGame.ParticipantAll.Keys.Max();
         int nextid = StartGame.playerid + 1;
         nextturnhave = true;
-        while (nextturnhave)
+        while (nextturnhave && nextid != StartGame.playerid)
         {
             switch (nextid)
             {
