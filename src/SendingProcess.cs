@@ -115,7 +115,7 @@ public class SendingProcess : MonoBehaviour
         int player = StartGame.playerid;
         daata[0] = (byte)5;///0
         daata[1] = (byte)whoteid;//1
-        daata[2] = (byte)bidamount;
+        daata[2] = (byte)amountLength;
         daata[3] = 1;
         daata[4] = (byte)player;
         daata[5] = (byte)l1;

@@ -132,6 +132,7 @@ public class OnlineDealTests
         string auction = play.Run("peer 4 1 0\npeer 5 0 4 0 1 1 1 1 1 1 2 5 0\nshow");
         Assert.Contains("mytextvalue[1]: $1250", auction);
         Assert.Contains("myamount: 1251 (1251..12000)", auction);
+        Assert.Contains("sent to all: 5 1 4 1 0 0 1 1 1 1 2 5 0", play.Run("click STmanager folditsend")); // 4 digits
         play.Run("peer 7 0 4 0 2 1 3 0 0");
         Assert.Equal(2, TotalAmountProperty.whohaveproperty["AUSTRALIA"]);
         Assert.Equal(10700, TotalAmountProperty.p2amount);
