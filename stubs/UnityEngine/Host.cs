@@ -76,6 +76,7 @@ namespace UnityEngine
         internal static void DestroyObject(GameObject go)
         {
             foreach (Transform child in go.transform.children.ToArray()) DestroyObject(child.gameObject);
+            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Send(mb, "OnDestroy");
             go.destroyed = true;
             foreach (Component c in go.components) c.destroyed = true;
             objects.Remove(go);

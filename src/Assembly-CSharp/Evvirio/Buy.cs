@@ -68,6 +68,15 @@ namespace Evvirio
             playerbuyed = false;
         }
 
+        private void OnDestroy()
+        {
+            Admob ad = Admob.Instance();
+            ad.bannerEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.bannerEventHandler, new Admob.AdmobEventHandler(this.onBannerEvent));
+            ad.interstitialEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.interstitialEventHandler, new Admob.AdmobEventHandler(this.onInterstitialEvent));
+            ad.rewardedVideoEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.rewardedVideoEventHandler, new Admob.AdmobEventHandler(this.onRewardedVideoEvent));
+            ad.nativeBannerEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.nativeBannerEventHandler, new Admob.AdmobEventHandler(this.onNativeBannerEvent));
+        }
+
         public void userbuyedsucess()
         {
             UserMoveEnd();

@@ -51,6 +51,14 @@ public class StatusManager : MonoBehaviour
         Money = 0;
     }
 
+    void OnDestroy()
+    {
+        Admob.Instance().bannerEventHandler -= onBannerEvent;
+        Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
+        Admob.Instance().rewardedVideoEventHandler -= onRewardedVideoEvent;
+        Admob.Instance().nativeBannerEventHandler -= onNativeBannerEvent;
+    }
+
     public void ReportStatus(string rep)
     {
         switch (rep)
