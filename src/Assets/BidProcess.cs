@@ -182,7 +182,7 @@ public class BidProcess : MonoBehaviour {
             Bid.DisableEnableBtn();
         }
 
-        if (TotalAmountProperty.GetThemyamount() >= result)
+        if (TotalAmountProperty.GetThemyamount() > result)
         {
             eligbleforbit = true;
         }

@@ -106,7 +106,7 @@ namespace Evvirio
             }
             else if (who == 0 || BotAmount(who) > landamount)
             {
-                bool canbuy = who == 0 && landamount < MyTotalAmount.useramount;
+                bool canbuy = who == 0 && landamount <= MyTotalAmount.useramount;
                 disablebtn.SetActive(!canbuy);
                 buy.SetActive(canbuy);
                 buydisa.SetActive(true);

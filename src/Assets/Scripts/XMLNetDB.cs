@@ -408,7 +408,7 @@ public class XMLNetDB : MonoBehaviour
 
                         if (RecevingProcess.myturn)
                         {
-                            if (landamount < TotalAmountProperty.GetThemyamount())
+                            if (landamount <= TotalAmountProperty.GetThemyamount())
                             {
 
                                 disablebtn.SetActive(false);
