@@ -108,6 +108,7 @@ public class MoveColorChanger : MonoBehaviour
        
         ColorChangeStopForPrivouse();
         yield return new WaitForSeconds(0.1f);
+        ColorChangeStopForPrivouse();
         Common_no = number;
         Color_G_obj[number].SetActive(true);
         change_now = true;
