@@ -66,7 +66,8 @@ public class Session
                 Vector3 at = board.dice.transform.position;
                 Host.Touch(at, TouchPhase.Began);
                 Frame();
-                Host.Touch(new Vector2(at.x + float.Parse(w[1]), at.y + float.Parse(w[2])), TouchPhase.Ended);
+                Host.Touch(new Vector2(at.x + float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture),
+                    at.y + float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture)), TouchPhase.Ended);
                 Frame();
                 break;
             case "click":
@@ -77,7 +78,7 @@ public class Session
                 break;
             case "set":
                 GameObject target = Active(w[1]);
-                if (target.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(w[2]);
+                if (target.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture);
                 else target.GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
                 break;
             case "key":
