@@ -104,7 +104,9 @@ public class OnlineDealTests
         Assert.Contains("loading board 2", lose);
 
         play = Online("peer 13 1\npeer 13 2\npeer 13 3\n"); // the others have left: leaving ends, no turn to pass on
-        Assert.True(System.Threading.Tasks.Task.Run(() => play.Run("click STmanager leavenowmat\nwait 1")).Wait(10000));
+        var leave = new System.Threading.Thread(() => play.Run("click STmanager leavenowmat\nwait 1")) { IsBackground = true };
+        leave.Start();
+        Assert.True(leave.Join(10000));
     }
 
     [Fact]
