@@ -46,10 +46,10 @@ namespace Evvirio
         private void Start()
         {
             this.ad = Admob.Instance();
-            this.ad.bannerEventHandler = (Admob.AdmobEventHandler) Delegate.Combine(this.ad.bannerEventHandler, new Admob.AdmobEventHandler(this.onBannerEvent));
-            this.ad.interstitialEventHandler = (Admob.AdmobEventHandler) Delegate.Combine(this.ad.interstitialEventHandler, new Admob.AdmobEventHandler(this.onInterstitialEvent));
-            this.ad.rewardedVideoEventHandler = (Admob.AdmobEventHandler) Delegate.Combine(this.ad.rewardedVideoEventHandler, new Admob.AdmobEventHandler(this.onRewardedVideoEvent));
-            this.ad.nativeBannerEventHandler = (Admob.AdmobEventHandler) Delegate.Combine(this.ad.nativeBannerEventHandler, new Admob.AdmobEventHandler(this.onNativeBannerEvent));
+            this.ad.bannerEventHandler += this.onBannerEvent;
+            this.ad.interstitialEventHandler += this.onInterstitialEvent;
+            this.ad.rewardedVideoEventHandler += this.onRewardedVideoEvent;
+            this.ad.nativeBannerEventHandler += this.onNativeBannerEvent;
             this.ad.initAdmob("YOUR_ADMOB_BANNER_UNIT_ID", "YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
             this.ad.loadRewardedVideo("YOUR_ADMOB_REWARDED_UNIT_ID");
             this.ad.setGender(AdmobGender.MALE);
@@ -71,10 +71,10 @@ namespace Evvirio
         private void OnDestroy()
         {
             Admob ad = Admob.Instance();
-            ad.bannerEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.bannerEventHandler, new Admob.AdmobEventHandler(this.onBannerEvent));
-            ad.interstitialEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.interstitialEventHandler, new Admob.AdmobEventHandler(this.onInterstitialEvent));
-            ad.rewardedVideoEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.rewardedVideoEventHandler, new Admob.AdmobEventHandler(this.onRewardedVideoEvent));
-            ad.nativeBannerEventHandler = (Admob.AdmobEventHandler) Delegate.Remove(ad.nativeBannerEventHandler, new Admob.AdmobEventHandler(this.onNativeBannerEvent));
+            ad.bannerEventHandler -= this.onBannerEvent;
+            ad.interstitialEventHandler -= this.onInterstitialEvent;
+            ad.rewardedVideoEventHandler -= this.onRewardedVideoEvent;
+            ad.nativeBannerEventHandler -= this.onNativeBannerEvent;
         }
 
         public void userbuyedsucess()
@@ -133,17 +133,17 @@ namespace Evvirio
         public void MinusAmount(int m_amount)
         {
             this.amount_txt.text = "-" + m_amount;
-            this.amount_txt.color = new Color32(0xff, 0, 0, 0xff);
+            this.amount_txt.color = new Color32(255, 0, 0, 255);
             this.amout_ani.Play("amount_ani");
-            base.StartCoroutine("stop_to_idle");
+            StartCoroutine("stop_to_idle");
         }
 
         public void PlusAmount(int p_amount)
         {
             this.amount_txt.text = "+" + p_amount;
-            this.amount_txt.color = new Color32(0, 0xff, 12, 0xff);
+            this.amount_txt.color = new Color32(0, 255, 12, 255);
             this.amout_ani.Play("amount_ani");
-            base.StartCoroutine("stop_to_idle");
+            StartCoroutine("stop_to_idle");
         }
 
         private IEnumerator stop_to_idle()
@@ -263,7 +263,7 @@ namespace Evvirio
 
         public static void moneytransfer(int fromA, int toA, int amount)
         {
-            Debug.Log(string.Concat(new object[] { "fund  trans from", fromA, "to", toA, "Amount is", amount }));
+            Debug.Log("fund  trans from" + fromA + "to" + toA + "Amount is" + amount);
             if (fromA != toA)
             {
                 switch (fromA)
@@ -354,9 +354,8 @@ namespace Evvirio
             {
                 if (((MyTotalAmount.p1amount < 0) && (pair.Value == 1)) && !MyTotalAmount.Mortproperty.ContainsKey(pair.Key))
                 {
-                    int mortProperty = dbfuncall.getMortProperty(pair.Key);
-                    MyTotalAmount.p1amount += mortProperty;
-                    GameObject.Find(pair.Key).GetComponent<SpriteRenderer>().color = new Color32(0x8d, 120, 120, 0xff);
+                    MyTotalAmount.p1amount += dbfuncall.getMortProperty(pair.Key);
+                    GameObject.Find(pair.Key).GetComponent<SpriteRenderer>().color = new Color32(141, 120, 120, 255);
                     MyTotalAmount.Mortproperty.Add(pair.Key, 1);
                     MyTotalAmount.alluseramount_update();
                     Debug.Log("already have");
@@ -364,7 +363,7 @@ namespace Evvirio
             }
             if (MyTotalAmount.p1amount < 0)
             {
-                GameObject.Find("p1Img_c").GetComponent<Image>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                GameObject.Find("p1Img_c").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 MyTotalAmount.livep2 = true;
                 CCM.Clear();
                 CCP.Clear();
@@ -372,7 +371,7 @@ namespace Evvirio
                 {
                     if (pair2.Value == 1)
                     {
-                        GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                        GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255);
                         GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().sprite = dbfuncall.TransfImg;
                     }
                     else
@@ -406,9 +405,8 @@ namespace Evvirio
             {
                 if (((MyTotalAmount.p2amount < 0) && (pair.Value == 2)) && !MyTotalAmount.Mortproperty.ContainsKey(pair.Key))
                 {
-                    int mortProperty = dbfuncall.getMortProperty(pair.Key);
-                    MyTotalAmount.p2amount += mortProperty;
-                    GameObject.Find(pair.Key).GetComponent<SpriteRenderer>().color = new Color32(0x8d, 120, 120, 0xff);
+                    MyTotalAmount.p2amount += dbfuncall.getMortProperty(pair.Key);
+                    GameObject.Find(pair.Key).GetComponent<SpriteRenderer>().color = new Color32(141, 120, 120, 255);
                     MyTotalAmount.Mortproperty.Add(pair.Key, 2);
                     MyTotalAmount.alluseramount_update();
                     Debug.Log("already have p2");
@@ -416,7 +414,7 @@ namespace Evvirio
             }
             if (MyTotalAmount.p2amount < 0)
             {
-                GameObject.Find("p2Img_c").GetComponent<Image>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                GameObject.Find("p2Img_c").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 MyTotalAmount.livep3 = true;
                 CCM.Clear();
                 CCP.Clear();
@@ -424,7 +422,7 @@ namespace Evvirio
                 {
                     if (pair2.Value == 2)
                     {
-                        GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                        GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255);
                         GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().sprite = dbfuncall.TransfImg;
                     }
                     else
@@ -458,9 +456,8 @@ namespace Evvirio
             {
                 if (((MyTotalAmount.p3amount < 0) && (pair.Value == 3)) && !MyTotalAmount.Mortproperty.ContainsKey(pair.Key))
                 {
-                    int mortProperty = dbfuncall.getMortProperty(pair.Key);
-                    MyTotalAmount.p3amount += mortProperty;
-                    GameObject.Find(pair.Key).GetComponent<SpriteRenderer>().color = new Color32(0x8d, 120, 120, 0xff);
+                    MyTotalAmount.p3amount += dbfuncall.getMortProperty(pair.Key);
+                    GameObject.Find(pair.Key).GetComponent<SpriteRenderer>().color = new Color32(141, 120, 120, 255);
                     MyTotalAmount.Mortproperty.Add(pair.Key, 3);
                     MyTotalAmount.alluseramount_update();
                     Debug.Log("already have");
@@ -468,7 +465,7 @@ namespace Evvirio
             }
             if (MyTotalAmount.p3amount < 0)
             {
-                GameObject.Find("p3Img_c").GetComponent<Image>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                GameObject.Find("p3Img_c").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 MyTotalAmount.livep4 = true;
                 CCM.Clear();
                 CCP.Clear();
@@ -476,7 +473,7 @@ namespace Evvirio
                 {
                     if (pair2.Value == 3)
                     {
-                        GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                        GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255);
                         GameObject.Find(pair2.Key).GetComponent<SpriteRenderer>().sprite = dbfuncall.TransfImg;
                     }
                     else
@@ -591,7 +588,7 @@ namespace Evvirio
             {
                 Declare.SetActive(false);
                 Donepanel.SetActive(false);
-                base.StartCoroutine(this.NextPlayer());
+                StartCoroutine(this.NextPlayer());
             }
         }
 
@@ -739,7 +736,7 @@ namespace Evvirio
             MainController.Totalmat++;
             if (Social.localUser.authenticated)
             {
-                Social.ReportScore((long) MainController.TotalAmount, "YOUR_TOTAL_AMOUNT_LEADERBOARD_ID", delegate (bool success) {
+                Social.ReportScore(MainController.TotalAmount, "YOUR_TOTAL_AMOUNT_LEADERBOARD_ID", delegate (bool success) {
                     if (success)
                     {
                         Debug.Log("Update Score Success");
@@ -749,8 +746,8 @@ namespace Evvirio
                         Debug.Log("Update Score Fail");
                     }
                 });
-                Social.ReportScore((long) MainController.TotalHome, "YOUR_TOTAL_HOME_LEADERBOARD_ID", delegate (bool succes2) {
-                    if (succes2)
+                Social.ReportScore(MainController.TotalHome, "YOUR_TOTAL_HOME_LEADERBOARD_ID", delegate (bool success) {
+                    if (success)
                     {
                         Debug.Log("Update Score Success");
                     }
@@ -786,15 +783,15 @@ namespace Evvirio
         {
             if (MyTotalAmount.livep2)
             {
-                GameObject.Find("p1Img_c").GetComponent<Image>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                GameObject.Find("p1Img_c").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             }
             if (MyTotalAmount.livep3)
             {
-                GameObject.Find("p2Img_c").GetComponent<Image>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                GameObject.Find("p2Img_c").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             }
             if (MyTotalAmount.livep4)
             {
-                GameObject.Find("p3Img_c").GetComponent<Image>().color = new Color32(0xff, 0xff, 0xff, 0xff);
+                GameObject.Find("p3Img_c").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             }
         }
 
