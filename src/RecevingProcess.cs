@@ -48,7 +48,7 @@ public class RecevingProcess : MonoBehaviour
     public static void TurnChange(byte[] otherdata)
     {
        
-        whohaveturnID = (int)otherdata[1];
+        whohaveturnID = otherdata[1];
         if (StartGame.playerid == whohaveturnID)
         {
             if(stg.gettherusercount() < 2)
@@ -91,7 +91,7 @@ public class RecevingProcess : MonoBehaviour
             myturnIthing = false;
             msg.text = ("" + stg.playersnames[whohaveturnID]);
         }
-        (GameObject.Find("boardbgColor").GetComponent<SpriteRenderer>()).color = new Color32(54, 227, 39, 255);
+        GameObject.Find("boardbgColor").GetComponent<SpriteRenderer>().color = new Color32(54, 227, 39, 255);
     }
 
 
@@ -105,44 +105,44 @@ public class RecevingProcess : MonoBehaviour
     public static void BitBuyRecived(byte[] data)
     {
         int whoBuyTheProperty = data[4], amount;
-        string alsoHelping = string.Empty;
+        string digits = string.Empty;
         int co = 0;
         foreach (int id in data)
         {
             if (co >= 5)
             {
-                alsoHelping += id.ToString();
+                digits += id.ToString();
             }
             co++;
         }
-        int.TryParse(alsoHelping, out amount);
+        int.TryParse(digits, out amount);
         BidProcess.AuctionFalse();
         buycall.buy(whoBuyTheProperty, XMLNetDB.cur_land_name, amount);
     }
     public static void FineBuyRecived(byte[] otherdata)
     {
-        int num = 0;
-        int num2 = 0;
+        int fineamount = 0;
+        int fineid = 0;
         whohaveturnID = otherdata[1];
-        num2 = otherdata[2];
-        if (num2 == 1)
+        fineid = otherdata[2];
+        if (fineid == 1)
         {
-            num = 100;
+            fineamount = 100;
         }
-        else if (num2 == 2)
+        else if (fineid == 2)
         {
-            num = 200;
+            fineamount = 200;
         }
-        else if (num2 == 3)
+        else if (fineid == 3)
         {
-            num = 300;
+            fineamount = 300;
         }
-        else if (num2 == 5)
+        else if (fineid == 5)
         {
-            num = 500;
+            fineamount = 500;
         }
 
-        buycall.fine_buy(whohaveturnID, num);
+        buycall.fine_buy(whohaveturnID, fineamount);
     }
 
     //////////////////////JAILL FREE card panel

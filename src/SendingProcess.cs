@@ -26,7 +26,7 @@ public class SendingProcess : MonoBehaviour
     {
         Scripts.NetworkBB.CountDown.instance.Count_Stop();
         //DICR----PLAY ID---DICE NUMBER-
-        message[0] = (byte)1;
+        message[0] = 1;
         message[1] = (byte)who;
         message[2] = (byte)pos;
         reliable = true;
@@ -36,7 +36,7 @@ public class SendingProcess : MonoBehaviour
     {
         msg.text = ("" + stg.playersnames[turn]);
         //NOTI-----PLAY ID
-        message[0] = (byte)2;
+        message[0] = 2;
         message[1] = (byte)turn;
         reliable = true;
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(reliable, message);
@@ -47,7 +47,7 @@ public class SendingProcess : MonoBehaviour
     {
         byte[] daata = new byte[4];
         int player = StartGame.playerid;
-        daata[0] = (byte)3;
+        daata[0] = 3;
         daata[1] = (byte)player;
         reliable = true;
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(reliable, daata);
@@ -57,7 +57,7 @@ public class SendingProcess : MonoBehaviour
     {
         byte[] daata = new byte[4];
         int player = StartGame.playerid;
-        daata[0] = (byte)6;
+        daata[0] = 6;
         daata[1] = (byte)player;
         daata[2] = (byte)amount;
         reliable = true;
@@ -69,9 +69,9 @@ public class SendingProcess : MonoBehaviour
     {
         byte[] daata = new byte[4]; //Starting Auction
         int player = StartGame.playerid;
-        daata[0] = (byte)4;
+        daata[0] = 4;
         daata[1] = (byte)player;
-        daata[2] = (byte)0;
+        daata[2] = 0;
 
         BidProcess.AcutionOpen();
 
@@ -84,10 +84,9 @@ public class SendingProcess : MonoBehaviour
         int[] numArry = ConvertToArrayOfDigits(bidamount);
         int amountLength = numArry.Length;
         byte[] daata = new byte[9+amountLength]; //Bit amount send
-        int whoteid = whoid;
         int player = StartGame.playerid;
-        daata[0] = (byte)5;
-        daata[1] = (byte)whoteid;
+        daata[0] = 5;
+        daata[1] = (byte)whoid;
         daata[2] = (byte)amountLength;
         daata[3] = 0;
         daata[4] = (byte)player;
@@ -111,10 +110,9 @@ public class SendingProcess : MonoBehaviour
         int[] numArry = ConvertToArrayOfDigits(bidamount);
         int amountLength = numArry.Length;
         byte[] daata = new byte[9 + amountLength];
-        int whoteid = whoid;
         int player = StartGame.playerid;
-        daata[0] = (byte)5;///0
-        daata[1] = (byte)whoteid;//1
+        daata[0] = 5;
+        daata[1] = (byte)whoid;
         daata[2] = (byte)amountLength;
         daata[3] = 1;
         daata[4] = (byte)player;
@@ -137,10 +135,9 @@ public class SendingProcess : MonoBehaviour
         int[] numArry = ConvertToArrayOfDigits(bidamount);
         int amountLength = numArry.Length;
         byte[] daata = new byte[5 + amountLength]; //Bit amount send
-        int whoteid = 0;
         int player = StartGame.playerid;
-        daata[0] = (byte)7;
-        daata[1] = (byte)whoteid;
+        daata[0] = 7;
+        daata[1] = 0;
         daata[2] = (byte)amountLength;
         daata[3] = 0;
         daata[4] = (byte)player;
@@ -160,10 +157,10 @@ public class SendingProcess : MonoBehaviour
         byte[] daata = new byte[5 + amountLength];
         int whoteid = (byte)ownerID;
         int player = StartGame.playerid;
-        daata[0] = (byte)10;
+        daata[0] = 10;
         daata[1] = (byte)whoteid;
         daata[2] = (byte)amountLength;
-        daata[3] = (byte)lname;
+        daata[3] = lname;
         daata[4] = (byte)player;
         int isme = 1;
         foreach (int h in numArry)
@@ -180,12 +177,11 @@ public class SendingProcess : MonoBehaviour
         int[] numArry = ConvertToArrayOfDigits(amount);
         int amountLength = numArry.Length;
         byte[] daata = new byte[5 + amountLength];
-        int whoteid = (byte)ownerID;
         int player = StartGame.playerid;
-        daata[0] = (byte)12;
-        daata[1] = (byte)whoteid;
+        daata[0] = 12;
+        daata[1] = (byte)ownerID;
         daata[2] = (byte)amountLength;
-        daata[3] = (byte)lname;
+        daata[3] = lname;
         daata[4] = (byte)player;
         int isme = 1;
         foreach (int h in numArry)
@@ -198,9 +194,9 @@ public class SendingProcess : MonoBehaviour
     }
     public void sendAccorDenied(byte acc, int sto)
     {
-        message[0] = (byte)11;
+        message[0] = 11;
         message[1] = (byte)sto;
-        message[2] = (byte)acc;
+        message[2] = acc;
         reliable = true;
         string tripart = StartGame.ParticipantAll[sto];
         PlayGamesPlatform.Instance.RealTime.SendMessage(reliable, tripart, message);
@@ -210,9 +206,9 @@ public class SendingProcess : MonoBehaviour
     {
         byte[] daata = new byte[4];
         int player = StartGame.playerid;
-        daata[0] = (byte)sle;
+        daata[0] = sle;
         daata[1] = (byte)player;
-        daata[2] = (byte)landNo;
+        daata[2] = landNo;
 
         reliable = true;
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(reliable, daata);
@@ -222,7 +218,7 @@ public class SendingProcess : MonoBehaviour
     {
         byte[] daata = new byte[4];
         int player = StartGame.playerid;
-        daata[0] = (byte)13;
+        daata[0] = 13;
         daata[1] = (byte)player;
         reliable = true;
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(reliable, daata);

@@ -40,7 +40,7 @@ public class BidProcess : MonoBehaviour {
         Bid = GameObject.Find("STmanager").GetComponent<BidProcess>();
         spcall = GameObject.Find("controllNet").GetComponent<SendingProcess>();
 		sgcall = GameObject.Find("Canvas").GetComponent<StartGame> ();
-        AcutionPanel = GameObject.Find("Bidpanel") as GameObject;
+        AcutionPanel = GameObject.Find("Bidpanel");
         turnplayer=GameObject.Find("whoturn");
         xmlbuy=GameObject.Find("Main Camera").GetComponent<XMLNetDB>();
         Logmsg = GameObject.Find("conmsg");
@@ -141,7 +141,7 @@ public class BidProcess : MonoBehaviour {
         p2 = data[6];
         p3 = data[7];
         p4 = data[8];
-        string mm = string.Empty;
+        string digits = string.Empty;
         if (StatusManager.GetBool("oneexe"))
         {
             whotheylive();
@@ -155,12 +155,12 @@ public class BidProcess : MonoBehaviour {
         {
             if(j >= 9)
             {
-                mm += m.ToString();
+                digits += m.ToString();
             }
             j++;
             
         }
-        int.TryParse(mm, out result);
+        int.TryParse(digits, out result);
         
         int receiveplayerid = data[1];
         int receiveid = data[4];

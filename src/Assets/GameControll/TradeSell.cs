@@ -333,17 +333,17 @@ public class TradeSell : MonoBehaviour
     {
         int ownerid = data[4];
         TRID = ownerid;
-        string doorfame = string.Empty;
+        string digits = string.Empty;
         int i = 0;
         foreach (int tamt in data)
         {
             if (i >= 5)
-                doorfame += tamt.ToString();
+                digits += tamt.ToString();
             i++;
         }
 
         int value;
-        int.TryParse(doorfame, out value);
+        int.TryParse(digits, out value);
 
         string name = stg.playersnames[ownerid];
         string pro_name = TScall.getProname(data[3]);
@@ -386,17 +386,17 @@ public class TradeSell : MonoBehaviour
     {
         int b = data[4];
         int c = data[1];
-        string doorfame = string.Empty;
+        string digits = string.Empty;
         int i = 0;
         foreach (int tamt in data)
         {
             if (i >= 5)
-                doorfame += tamt.ToString();
+                digits += tamt.ToString();
             i++;
         }
 
         int value;
-        int.TryParse(doorfame, out value);
+        int.TryParse(digits, out value);
         string pro_name = TScall.getProname(data[3]);
 
         buycall.tradbuy(b, pro_name, value, c);   // buy same process
