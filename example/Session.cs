@@ -2,6 +2,7 @@
 // messages and invitations (given to the Google Play Games stand-in), and what the screen shows.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -60,14 +61,14 @@ public class Session
         switch (w[0])
         {
             case "wait":
-                Wait(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
+                Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
                 break;
             case "roll": // the finger touches the dice and lifts DX,DY away
                 Vector3 at = board.dice.transform.position;
                 Host.Touch(at, TouchPhase.Began);
                 Frame();
-                Host.Touch(new Vector2(at.x + float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture),
-                    at.y + float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture)), TouchPhase.Ended);
+                Host.Touch(new Vector2(at.x + float.Parse(w[1], CultureInfo.InvariantCulture),
+                    at.y + float.Parse(w[2], CultureInfo.InvariantCulture)), TouchPhase.Ended);
                 Frame();
                 break;
             case "click":
@@ -78,7 +79,7 @@ public class Session
                 break;
             case "set":
                 GameObject target = Active(w[1]);
-                if (target.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture);
+                if (target.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(w[2], CultureInfo.InvariantCulture);
                 else target.GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
                 break;
             case "key":

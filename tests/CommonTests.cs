@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// jobs of both boards: shop, ads, sound, effects
+// both boards: shop, ads, sound, effects
 public class CommonTests
 {
     [Fact]
